@@ -304,6 +304,7 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		int currentColorId=0;
 		if(playerVeh.GetComponent<MyVehicleProp>().isColorChangeable)
 		{
+			currentColorId=vehColor[vehid-1];
 			playerVeh.GetComponent<MyVehicleProp>().vehMaterial.mainTexture=playerVeh.GetComponent<MyVehicleProp>().vehTextures[currentColorId-1];
 		}
 

@@ -1,0 +1,7 @@
+/**	The kind of vehicle that the on-screen buttons drive
+**/ 
+public enum VehType
+{
+	FourWheeler,
+	TwoWheeler
+}
