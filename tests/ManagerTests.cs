@@ -15,7 +15,7 @@ public class ManagerTests
 		Assert.Equal("Use Horn to clear the way!", m.labelInfo.text);
 		Assert.Equal((7f, 4.5f), (m.Cam.GetComponent<RCCCarCamera>().distance, m.Cam.GetComponent<RCCCarCamera>().height));
 		Assert.Same(car.transform, m.Cam.GetComponent<RCCCarCamera>().playerCar);
-		Assert.True(FindObjectsOf<AudioListener>().All(l => l.enabled));
+		Assert.True(Object.FindObjectsOfType<AudioListener>().All(l => l.enabled));
 		Assert.Equal(1, AdManagerScript.instance.bannersAsked);
 		Assert.Equal(30, PlayerPrefsX.GetIntArray(GameData.PREFS_STAGE1_LEVELSTARS).Length);
 		Assert.True(car.GetComponent<RCCCarControllerV2>().canControl && RCCCarControllerV2.isReady);
@@ -26,13 +26,11 @@ public class ManagerTests
 		Assert.True(m.PanelBlack.alpha < 0.05f);
 	}
 
-	static T[] FindObjectsOf<T>() where T : Component => Object.FindObjectsOfType<T>();
-
 	[Fact]
 	public void MusicOffAndTheRemoteCarsCamera()
 	{
 		var m = Level.Start(vehid: 3, music: 0).manager;
-		Assert.True(FindObjectsOf<AudioListener>().All(l => !l.enabled));
+		Assert.True(Object.FindObjectsOfType<AudioListener>().All(l => !l.enabled));
 		Assert.Equal((4f, 2.25f), (m.Cam.GetComponent<RCCCarCamera>().distance, m.Cam.GetComponent<RCCCarCamera>().height));
 	}
 
@@ -236,7 +234,7 @@ public class ManagerTests
 		Assert.Equal("Horn", VFXManager.instance.GetComponent<AudioSource>().played.Last().name);
 		Assert.Equal("Horn", Level.Car.GetComponent<MyVehicleProp>().playerChar.GetComponent<Animation>().playing);
 		m.ReachToHorn();
-		Assert.True(FindObjectsOf<Reactable>().All(r => r.reactions == 1));
+		Assert.True(Object.FindObjectsOfType<Reactable>().All(r => r.reactions == 1));
 	}
 
 	[Fact]

@@ -51,12 +51,12 @@ namespace UnityEngine
 			keysDown = keysNext;
 			keysNext = new HashSet<KeyCode>();
 			scene.Where(g => g.transform.parent == null).ToList().ForEach(Wake);
-			foreach (var b in Behaviours().Where(b => b.enabled && !b.started))
+			foreach (var b in Object.FindObjectsOfType<Behaviour>().Where(b => b.enabled && !b.started))
 			{
 				b.started = true;
 				Call(b, "Start");
 			}
-			foreach (var b in Behaviours().Where(b => b.enabled && b.started))
+			foreach (var b in Object.FindObjectsOfType<Behaviour>().Where(b => b.enabled && b.started))
 			{
 				Call(b, "Update");
 			}
@@ -74,9 +74,6 @@ namespace UnityEngine
 				Frame(frame);
 			}
 		}
-
-		static List<Behaviour> Behaviours() =>
-			scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).ToList();
 
 		// Awake once, when the object is first active in the hierarchy.
 		internal static void Wake(GameObject g)
