@@ -41,7 +41,7 @@ public class AccelButton : MonoBehaviour
 		if (mIsPressed && Time.realtimeSinceStartup >= mNextClick){
 			mNextClick = Time.realtimeSinceStartup + interval;
 			Accel();
-		}else{
+		}else if(!mIsPressed){
 			Deccel();
 		}
 	}

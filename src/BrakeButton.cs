@@ -42,7 +42,7 @@ public class BrakeButton : MonoBehaviour{
 		if (mIsPressed && Time.realtimeSinceStartup >= mNextClick){
 			mNextClick = Time.realtimeSinceStartup + interval;
 			Brake();
-		}else{
+		}else if(!mIsPressed){
 			Release();
 		}
 	}

@@ -43,7 +43,7 @@ public class LeftButton : MonoBehaviour
 		{
 			mNextClick = Time.realtimeSinceStartup + interval;
 			Steer();
-		}else if(!RightButton.mIsPressed){
+		}else if(!mIsPressed && !RightButton.mIsPressed){
 			Reset();
 		}
     }

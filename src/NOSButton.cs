@@ -34,7 +34,7 @@ using UnityEngine;
 			{
 				mNextClick = Time.realtimeSinceStartup + interval;
 				ApplyNOS();
-			}else{
+			}else if(!mIsPressed){
 				Release();
 			}
 	    }

@@ -21,7 +21,7 @@ public class ButtonTests
 		scene.accelButton.SendMessage("OnPress", true);
 		Assert.Equal(1, car.accelForward);
 		float[] seen = new[] { 0.02f, 0.1f, 0.02f, 0.05f }.Select(t => { UnityHost.Frame(t); return car.accelForward; }).ToArray();
-		Assert.Equal(new[] { 0f, 1, 0, 1 }, seen);
+		Assert.Equal(new[] { 1f, 1, 1, 1 }, seen);
 		Press(scene.accelButton, false);
 		Assert.Equal(0, car.accelForward);
 	}
@@ -31,6 +31,7 @@ public class ButtonTests
 	{
 		var scene = Level.Start();
 		var car = Level.Car.GetComponent<VehicleControl>();
+		scene.brakeButton.GetComponent<BrakeButton>().delay = 1;
 		Press(scene.brakeButton, true);
 		Assert.True(car.handBrake);
 		Assert.Equal(0, car.accelBack);
@@ -44,6 +45,7 @@ public class ButtonTests
 		var scene = Level.Start();
 		var car = Level.Car.GetComponent<VehicleControl>();
 		car.carSetting.isReverseAllowed = true;
+		scene.brakeButton.GetComponent<BrakeButton>().delay = 1;
 		Press(scene.brakeButton, true);
 		Assert.Equal(-1, car.accelBack);
 		Press(scene.brakeButton, false);
@@ -55,6 +57,7 @@ public class ButtonTests
 	{
 		var scene = Level.Start();
 		var car = Level.Car.GetComponent<VehicleControl>();
+		(scene.leftButton.GetComponent<LeftButton>().delay, scene.rightButton.GetComponent<RightButton>().delay) = (1, 1);
 		Press(scene.leftButton, true);
 		Assert.Equal(-1, car.steer);
 		Press(scene.leftButton, false);
@@ -69,6 +72,7 @@ public class ButtonTests
 	{
 		var scene = Level.Start();
 		var car = Level.Car.GetComponent<VehicleControl>();
+		scene.nosButton.GetComponent<NOSButton>().delay = 1;
 		Press(scene.nosButton, true);
 		Assert.True(car.shift);
 		Press(scene.nosButton, false);
