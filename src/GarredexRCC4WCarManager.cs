@@ -43,8 +43,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 	private GameObject Passenger;
 	private Vector3 passengerInitPos;
 	private Quaternion passengerInitRot;
-	private Vector3 lasResetPos;
-	private Quaternion lasResetRot;
+	private Vector3 lastResetPos;
+	private Quaternion lastResetRot;
 	private float resetTime;
 
 	public UILabel labelMsg;
@@ -144,8 +144,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		levelName.text=MadLevel.currentLevelName.ToString();
 
 		resetTime=0f;
-		lasResetPos=initRef.transform.position;
-		lasResetRot=initRef.transform.rotation;
+		lastResetPos=initRef.transform.position;
+		lastResetRot=initRef.transform.rotation;
 		Cam.transform.position=initRef.transform.position + new Vector3(0,10f,10f);
 
 		if(vehid==3)
@@ -316,8 +316,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 			passengerInitRot=Passenger.transform.rotation;
 		}
 		playerVeh.GetComponent<Rigidbody>().isKinematic=true;
-		playerVeh.transform.position=lasResetPos;
-		playerVeh.transform.rotation=lasResetRot;
+		playerVeh.transform.position=lastResetPos;
+		playerVeh.transform.rotation=lastResetRot;
 		playerVeh.GetComponent<RCCCarControllerV2>().canControl=true;
 		playerVeh.GetComponent<RCCCarControllerV2>().engineRunning=true;
 		playerVeh.GetComponent<Rigidbody>().isKinematic=false;
@@ -368,8 +368,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		healthbars[1].SetActive(true);
 		healthbars[2].SetActive(true);
 
-		lasResetPos=initRef.transform.position;
-		lasResetRot=initRef.transform.rotation;
+		lastResetPos=initRef.transform.position;
+		lastResetRot=initRef.transform.rotation;
 		
 		StartCoroutine(DelayAndPos());
 		
@@ -764,8 +764,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 
 	public void SetLastResetPoint(Vector3 pos,Quaternion rot)
 	{
-		lasResetPos=pos;
-		lasResetRot=rot;
+		lastResetPos=pos;
+		lastResetRot=rot;
 	}
 
 	IEnumerator DelayAndAllow()
@@ -796,8 +796,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 	{
 		RCCCarControllerV2.isReady=false;
 		playerVeh.GetComponent<Rigidbody>().isKinematic=true;
-		playerVeh.transform.position=lasResetPos;
-		playerVeh.transform.rotation=lasResetRot;
+		playerVeh.transform.position=lastResetPos;
+		playerVeh.transform.rotation=lastResetRot;
 		yield return new WaitForSeconds(1.0f);
 		playerVeh.GetComponent<Rigidbody>().isKinematic=false;
 		RCCCarControllerV2.isReady=true;
