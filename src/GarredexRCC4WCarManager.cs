@@ -172,8 +172,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 
 		PanelInfo.transform.localPosition=new Vector3(0,infoInitPos,0);
 		
-		int isFirstTime=PlayerPrefs.GetInt("PREFS_TUTO_OVER",0);
-		if(isFirstTime==0)
+		int isTutoOver=PlayerPrefs.GetInt("PREFS_TUTO_OVER",0);
+		if(isTutoOver==0)
 		{
 			OnlyFirstTime();
 			PlayerPrefs.SetInt("PREFS_TUTO_OVER",1);
@@ -699,8 +699,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		Passenger.transform.parent=playerVeh.GetComponent<MyVehicleProp>().refSitPos.transform;
 		Passenger.transform.position=playerVeh.GetComponent<MyVehicleProp>().refSitPos.transform.position;
 
-		int isFirstTime=PlayerPrefs.GetInt("PREFS_TUTO_OVER",0);
-		if(isFirstTime==0)
+		int isTutoOver=PlayerPrefs.GetInt("PREFS_TUTO_OVER",0);
+		if(isTutoOver==0)
 		{	
 			ShowDispMsg("Find the destination and drop the passenger!",4.0f);
 			PlayerPrefs.SetInt("PREFS_TUTO_OVER",1);
@@ -753,8 +753,8 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		Passenger.transform.parent=playerVeh.GetComponent<MyVehicleProp>().refSitPos.transform;
 		Passenger.transform.position=playerVeh.GetComponent<MyVehicleProp>().refSitPos.transform.position;
 
-		int isFirstTime=PlayerPrefs.GetInt("PREFS_TUTO_OVER",0);
-		if(isFirstTime==0)
+		int isTutoOver=PlayerPrefs.GetInt("PREFS_TUTO_OVER",0);
+		if(isTutoOver==0)
 		{	
 			ShowDispMsg("Find the destination and drop the passenger!",4.0f);
 			PlayerPrefs.SetInt("PREFS_TUTO_OVER",1);
