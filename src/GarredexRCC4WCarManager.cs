@@ -141,7 +141,7 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		SecondCam.SetActive(false);
 
 
-		levelName.text=MadLevel.currentLevelName.ToString();
+		levelName.text=MadLevel.currentLevelName;
 
 		resetTime=0f;
 		lastResetPos=initRef.transform.position;
@@ -413,7 +413,7 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		MadLevelProfile.SetCompleted(MadLevel.currentLevelName,true);
 
 		int[] starArray=PlayerPrefsX.GetIntArray(GameData.PREFS_STAGE1_LEVELSTARS);
-		int levelIndex=int.Parse(MadLevel.currentLevelName.ToString().Replace("Level",string.Empty));
+		int levelIndex=int.Parse(MadLevel.currentLevelName.Replace("Level",string.Empty));
 		levelIndex--;
 		int prevStarCount=starArray[levelIndex];
 		int curStarCount=0;
@@ -847,7 +847,7 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		{
 			PanelInfo.transform.localPosition=Vector3.Lerp(PanelInfo.transform.localPosition,new Vector3(0,-50,0),tempTime);
 			yield return null;
-			tempTime+=Time.deltaTime*1f;
+			tempTime+=Time.deltaTime;
 		}
 
 		yield return new WaitForSeconds(time);
@@ -859,7 +859,7 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 		{
 			PanelInfo.transform.localPosition=Vector3.Lerp(PanelInfo.transform.localPosition,new Vector3(0,infoInitPos,0),tempTime);
 			yield return null;
-			tempTime+=Time.deltaTime*1f;
+			tempTime+=Time.deltaTime;
 		}
 		
 		labelInfo.text=string.Empty;
