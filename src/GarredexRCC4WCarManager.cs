@@ -258,7 +258,7 @@ public class GarredexRCC4WCarManager : MonoBehaviour {
 			playerVeh.GetComponent<RCCCarControllerV2>().useAccelerometerForSteer=false;
 			playerVeh.GetComponent<RCCCarControllerV2>().steeringWheelControl=false;
 		}
-		else if(controlMode==2)
+		else if(controlMode==GameData.CTRL_TOUCH)
 		{
 			PanelControls.SetActive(true);
 			playerVeh.GetComponent<RCCCarControllerV2>().mobileController=true;
